@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace XamSvg.Internals
+{
+    internal class SvgStyleSet
+    {
+        private readonly Dictionary<string, string> styleMap = new Dictionary<string, string>();
+
+        public SvgStyleSet(string pString)
+        {
+            // Names and values are not trimmed. A part with no colon or with several colons is
+            // dropped, and a repeated name makes Add throw.
+            foreach (var style in pString.Split(';'))
+            {
+                var vales = style.Split(':');
+                if (vales.Length == 2)
+                {
+                    styleMap.Add(vales[0], vales[1]);
+                }
+            }
+        }
+
+        public string GetStyle(string name)
+        {
+            string returnString;
+            // A missing name gives null rather than throwing.
+            if (!styleMap.TryGetValue(name, out returnString))
+            {
+                return null;
+            }
+            return returnString;
+        }
+    }
+}
