@@ -84,7 +84,7 @@ namespace App_Code
 
             try
             {
-                bool isLocationSet = await helperMethods.tryUpdateLocation(firstTime: true);
+                bool isLocationSet = await helperMethods.tryUpdateLocation(settingUpdateRequired: true);
                 if (!isLocationSet)
                 {
                     List<string> myL = new List<string>();
