@@ -463,7 +463,7 @@ namespace App_Code
 				case "pakistan":
 				case "bangladesh":
 				case "nepal":
-				case "afganistan":
+				case "afghanistan":
 					calculationMethod = 13;
 					break;
 				//	North America (ISNA)

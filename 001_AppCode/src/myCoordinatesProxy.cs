@@ -25,7 +25,7 @@ namespace App_Code
 				var client = new HttpClient();
 				// Ten-second limit, after which the request throws and falls into the catch below.
 				client.Timeout = TimeSpan.FromMilliseconds(10000);
-				HttpResponseMessage myCode = await client.GetAsync(string.Format("http://maps.google.com/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
+				HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
 
 				string retJSON = await myCode.Content.ReadAsStringAsync();
 

@@ -21,7 +21,7 @@ namespace App_Code
 		{
 			var client = new HttpClient();
 			client.Timeout = TimeSpan.FromMilliseconds(10000);
-			HttpResponseMessage myCode = await client.GetAsync(string.Format("http://maps.google.com/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
+			HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
 
 			if (myCode.IsSuccessStatusCode)
 			{
