@@ -18,9 +18,11 @@ namespace Tests
             List<double> london = qiblaCalculator.circlePoints(51.5074, -0.1278);
             Assert.Equal(DMath.sin(118.99), london[0], 2);
             Assert.Equal(-DMath.cos(118.99), london[1], 2);
-            // On Makkah's latitude the bearing snaps to due east or west.
-            Assert.Equal(new List<double> { 1, 0 }, qiblaCalculator.circlePoints(21.4225, 55.0));
-            Assert.Equal(270.0, qiblaCalculator.qiblaAngle(21.4225, 30.0));
+            // West of 140.17 W the short way runs west across the date line.
+            Assert.Equal(336.95, qiblaCalculator.qiblaAngle(21.3, -157.8), 1);
+            // On Makkah's latitude the bearing snaps to due west from the east, due east from the west.
+            Assert.Equal(new List<double> { -1, 0 }, qiblaCalculator.circlePoints(21.4225, 55.0));
+            Assert.Equal(90.0, qiblaCalculator.qiblaAngle(21.4225, 30.0));
         }
 
         [Fact]

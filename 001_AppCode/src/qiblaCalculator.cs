@@ -15,12 +15,12 @@ namespace App_Code
             double qibla_lat = 21.4225;
             double qibla_lng = 39.8262;
             // Within 0.01 degree of the target's latitude, the formula would be near-degenerate,
-            // so due east, due west or 0 is returned directly.
+            // so due west (east of the target), due east (west of it) or 0 is returned directly.
             if (Math.Abs(my_lat - qibla_lat) < 0.01)
             {
                 if (my_lng > qibla_lng)
                 {
-                    return 90.0;
+                    return 270.0;
                 }
                 else if (Math.Abs(my_lng - qibla_lng) < 0.01)
                 {
@@ -28,10 +28,11 @@ namespace App_Code
                 }
                 else
                 {
-                    return 270.0;
+                    return 90.0;
                 }
 
             }
+            if (my_lng < qibla_lng - 180) my_lng += 360;
             // Longitude gap to the target, found by branching on the hemisphere. A zero gap would
             // divide by tan(0) and sin(0) below.
             double longitudeDifference = determineClassicalLongitude(my_lng, qibla_lng);
