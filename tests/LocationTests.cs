@@ -52,12 +52,21 @@ namespace Tests
             Assert.Equal(new[] { "Karachi City,Pakistan", "24.87", "67.02" }, helperMethods.getLocationInformation());
             Assert.Equal(13, StoreRetrieveSettingsAssist.getCMIndex());
 
-            // Mid-ocean, where no place is in range, and with location off: nothing is stored.
+            // A place with a country and no level 2 area is labelled by its country.
+            StoreRetrieveSettingsAssist.changethisSetting("calculationMethod", 5);
+            CrossGeolocator.Current.DevicePosition = new Position { Latitude = 34.55, Longitude = 69.2 };
+            Assert.True(await helperMethods.tryUpdateLocation(true));
+            Assert.Equal("Afghanistan", StoreRetrieveSettingsAssist.getLocation());
+            Assert.Equal(13, StoreRetrieveSettingsAssist.getCMIndex());
+
+            // Mid-ocean, where no place is in range, the position is stored as unknown; with
+            // location off nothing is stored.
             CrossGeolocator.Current.DevicePosition = new Position { Latitude = 0, Longitude = -30 };
-            Assert.False(await helperMethods.tryUpdateLocation(true));
+            Assert.True(await helperMethods.tryUpdateLocation(true));
+            Assert.Equal(new[] { "Unknown Location", "0", "-30" }, helperMethods.getLocationInformation());
             CrossGeolocator.Current.DevicePosition = null;
             Assert.False(await helperMethods.tryUpdateLocation(true));
-            Assert.Equal("Karachi City,Pakistan", StoreRetrieveSettingsAssist.getLocation());
+            Assert.Equal("Unknown Location", StoreRetrieveSettingsAssist.getLocation());
         }
 
         [Fact]

@@ -13,10 +13,11 @@ namespace Tests
         // noon, Asr at shadow factor 1, sunset, Isha at 18°.
         static readonly double[] MakkahUtc = { 2.0358, 3.4121, 9.4681, 12.8809, 15.5294, 16.7627 };
         const double MakkahHanafiAsrUtc = 13.8370;
+        const double MakkahDecemberNoonUtc = 9.3057;
 
         static double Zone
         {
-            get { return TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours; }
+            get { return TimeZoneInfo.Local.GetUtcOffset(Ramadan20.AddHours(12)).TotalHours; }
         }
 
         static List<double> Compute(DateTime day, double lat, double lng, int method = 8, int sect = 1, int juristic = 0, int correction = 0)
@@ -37,6 +38,22 @@ namespace Tests
             Assert.Equal(6, times.Count);
             for (int i = 0; i < 6; i++)
                 Host.SameHour(MakkahUtc[i] + Zone, times[i]);
+
+            // Each date takes the device's offset on that date: Toronto is 4 hours behind UTC on
+            // 20 March and 5 on 20 December.
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/Toronto");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Host.SameHour(MakkahUtc[2] - 4, helperMethods.getPrayerTimes(Ramadan20)[2]);
+                Host.SameHour(MakkahDecemberNoonUtc - 5, helperMethods.getPrayerTimes(new DateTime(2025, 12, 20))[2]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

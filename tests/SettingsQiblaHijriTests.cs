@@ -23,6 +23,9 @@ namespace Tests
             // On Makkah's latitude the bearing snaps to due west from the east, due east from the west.
             Assert.Equal(new List<double> { -1, 0 }, qiblaCalculator.circlePoints(21.4225, 55.0));
             Assert.Equal(90.0, qiblaCalculator.qiblaAngle(21.4225, 30.0));
+            // Within 0.01 degree of Makkah it is 0, and across the date line the short way is west.
+            Assert.Equal(0.0, qiblaCalculator.qiblaAngle(21.4225, 39.83));
+            Assert.Equal(270.0, qiblaCalculator.qiblaAngle(21.4225, -150.0));
         }
 
         [Fact]

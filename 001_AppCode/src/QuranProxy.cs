@@ -17,7 +17,9 @@ namespace App_Code
         /// </summary>
         static int getNumberofVerses(int surahWanted)
         {
-            XDocument xdoc = XDocument.Load(Application.Context.Assets.Open("quran-data.xml"));
+            XDocument xdoc;
+            using (Stream data = Application.Context.Assets.Open("quran-data.xml"))
+                xdoc = XDocument.Load(data);
             IEnumerable<XElement> suras_of_quran = xdoc.Descendants("suras_of_quran").Descendants("sura");
             foreach (XElement sura_now in suras_of_quran)
             {

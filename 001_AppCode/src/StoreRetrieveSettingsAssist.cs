@@ -179,8 +179,7 @@ namespace App_Code
         public static string getCP()
         {
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
-            // The default is 12-hour here, but getCPIndex falls back to 24-hour for the same
-            // missing key.
+            // The default is 12-hour here and in getCPIndex.
             switch (prefs.GetInt("clockPreference", (int)ClockPreferences.Preferences12Hour))
             {
                 case (int)ClockPreferences.Preferences24Hour:
@@ -224,7 +223,7 @@ namespace App_Code
         public static int getCPIndex()
         {
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
-            return prefs.GetInt("clockPreference", (int)ClockPreferences.Preferences24Hour);
+            return prefs.GetInt("clockPreference", (int)ClockPreferences.Preferences12Hour);
         }
         public static string getLocation()
         {

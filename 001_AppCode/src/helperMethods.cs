@@ -189,9 +189,8 @@ namespace App_Code
 						cityCountry = "Unknown Location";
 					}
 
-					// Both city and country must be present to build "city,country", so the inner
-					// empty-city branch cannot run.
-					if (!string.IsNullOrEmpty(city) && !string.IsNullOrEmpty(country))
+					// A country without a level 2 area is labelled by the country alone.
+					if (!string.IsNullOrEmpty(city) || !string.IsNullOrEmpty(country))
 					{
 						if (string.IsNullOrEmpty(city))
 						{
@@ -207,10 +206,9 @@ namespace App_Code
 							StoreRetrieveSettingsAssist.changethisSetting("calculationMethod", getCountryCalculationPreference(country));
 
 					}
-					else
+					else if (myLocation.status.Equals("OK"))
 					{
-						// Used as well when the status was not "OK", which overwrites "Unknown
-						// Location" with data from results[0].
+						// With neither city nor country, the full formatted address is the label.
 						cityCountry = myLocation.results[0].formatted_address;
 					}
 

@@ -22,10 +22,10 @@ namespace App_Code
 		{
 			try
 			{
-				var client = new HttpClient();
+				using var client = new HttpClient();
 				// Ten-second limit, after which the request throws and falls into the catch below.
 				client.Timeout = TimeSpan.FromMilliseconds(10000);
-				HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
+				using HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
 
 				string retJSON = await myCode.Content.ReadAsStringAsync();
 

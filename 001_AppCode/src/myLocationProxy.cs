@@ -19,9 +19,9 @@ namespace App_Code
 	{
 		public static async Task<RootObject_AutoLocationAddress> getmyLocation(string lat, string lng)
 		{
-			var client = new HttpClient();
+			using var client = new HttpClient();
 			client.Timeout = TimeSpan.FromMilliseconds(10000);
-			HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
+			using HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
 
 			if (myCode.IsSuccessStatusCode)
 			{

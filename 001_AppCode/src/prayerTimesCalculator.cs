@@ -224,10 +224,9 @@ namespace App_Code
         }
         double specialcomputeDhuhr()
         {
-            // Uses the device's current UTC offset, not the offset on the requested date or at the
-            // requested place. Results for another zone or across a daylight-saving change follow
-            // the device.
-            double timezone = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours;
+            // Uses the device's UTC offset at noon on the requested date, not the offset at the
+            // requested place. Results for another zone follow the device.
+            double timezone = TimeZoneInfo.Local.GetUtcOffset(new DateTime(year, month, day, 12, 0, 0)).TotalHours;
             double Dhuhr = 12 + timezone - lng / 15 - eqt;
             if (islamicSect.Equals(2))
             {
@@ -243,11 +242,14 @@ namespace App_Code
         double specialcomputeAsr()
         {
             double lat2;
-            // The latitude is capped at 60 only above. Southern latitudes pass unchanged here,
-            // unlike in timedifference.
+            // The latitude is clamped to plus or minus 60, as in timedifference.
             if (lat > 60)
             {
                 lat2 = 60;
+            }
+            else if (lat < -60)
+            {
+                lat2 = -60;
             }
             else
             {

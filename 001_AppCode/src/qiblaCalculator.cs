@@ -14,11 +14,12 @@ namespace App_Code
             double return_qibla = 0.0;
             double qibla_lat = 21.4225;
             double qibla_lng = 39.8262;
+            if (my_lng < qibla_lng - 180) my_lng += 360;
             // Within 0.01 degree of the target's latitude, the formula would be near-degenerate,
             // so due west (east of the target), due east (west of it) or 0 is returned directly.
             if (Math.Abs(my_lat - qibla_lat) < 0.01)
             {
-                if (my_lng > qibla_lng)
+                if (my_lng - qibla_lng >= 0.01)
                 {
                     return 270.0;
                 }
@@ -32,7 +33,6 @@ namespace App_Code
                 }
 
             }
-            if (my_lng < qibla_lng - 180) my_lng += 360;
             // Longitude gap to the target, found by branching on the hemisphere. A zero gap would
             // divide by tan(0) and sin(0) below.
             double longitudeDifference = determineClassicalLongitude(my_lng, qibla_lng);
