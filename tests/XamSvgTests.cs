@@ -14,6 +14,11 @@ namespace Tests
             Assert.Equal("none", style.GetStyle("stroke"));
             Assert.Null(style.GetStyle("bad"));
             Assert.Null(style.GetStyle("url"));
+
+            // Spaces around names and values are dropped, and a repeated name keeps its last value.
+            style = new SvgStyleSet("fill: #fff; stroke: none; fill: red");
+            Assert.Equal("red", style.GetStyle("fill"));
+            Assert.Equal("none", style.GetStyle("stroke"));
         }
 
         [Fact]

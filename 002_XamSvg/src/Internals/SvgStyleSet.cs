@@ -8,14 +8,14 @@ namespace XamSvg.Internals
 
         public SvgStyleSet(string pString)
         {
-            // Names and values are not trimmed. A part with no colon or with several colons is
-            // dropped, and a repeated name makes Add throw.
+            // Names and values are trimmed. A part with no colon or with several colons is
+            // dropped, and a repeated name keeps its last value.
             foreach (var style in pString.Split(';'))
             {
                 var vales = style.Split(':');
                 if (vales.Length == 2)
                 {
-                    styleMap.Add(vales[0], vales[1]);
+                    styleMap[vales[0].Trim()] = vales[1].Trim();
                 }
             }
         }
