@@ -37,22 +37,22 @@ namespace App_Code
             StreamReader reader = new StreamReader(Application.Context.Assets.Open(filePath));
             var json = reader.ReadToEnd();
             reader.Close();
-            IEnumerable<VerseObject> chapter1 = JsonConvert.DeserializeObject<BookObject>(json).myBook.Select(x => x.Value).Where(verse => verse.surah == surahID);
-            return chapter1;
+            IEnumerable<VerseObject> chapterVerses = JsonConvert.DeserializeObject<BookObject>(json).myBook.Select(x => x.Value).Where(verse => verse.surah == surahID);
+            return chapterVerses;
         }
         public static List<Verses_fromBooks> getQuranVerses(int surahWanted)
         {
             List<Verses_fromBooks> theVersesWanted = new List<Verses_fromBooks>();
-            IEnumerable<VerseObject> chapter1 = readQuran(surahWanted, "en.pickthall.json");
-            IEnumerable<VerseObject> chapter2 = readQuran(surahWanted, "en.transliteration.json");
-            IEnumerable<VerseObject> chapter3 = readQuran(surahWanted, "quran-uthmani.json");
+            IEnumerable<VerseObject> englishVerses = readQuran(surahWanted, "en.pickthall.json");
+            IEnumerable<VerseObject> transliterationVerses = readQuran(surahWanted, "en.transliteration.json");
+            IEnumerable<VerseObject> arabicVerses = readQuran(surahWanted, "quran-uthmani.json");
             // Each file must list a chapter's verses in order. ElementAt(i-1) pairs them by
             // position and throws if a file has fewer verses than the count.
             int totalVerses = getNumberofVerses(surahWanted);
             for (int i=1;i<=totalVerses;i++)
             {
                 // ElementAt on a lazy query re-scans the filter for every verse.
-                theVersesWanted.Add(new Verses_fromBooks { index = (i.ToString()), arabic = chapter3.ElementAt(i-1).verse, transliteration = chapter2.ElementAt(i-1).verse,english = chapter1.ElementAt(i-1).verse });
+                theVersesWanted.Add(new Verses_fromBooks { index = (i.ToString()), arabic = arabicVerses.ElementAt(i-1).verse, transliteration = transliterationVerses.ElementAt(i-1).verse,english = englishVerses.ElementAt(i-1).verse });
             }
 
             return theVersesWanted;

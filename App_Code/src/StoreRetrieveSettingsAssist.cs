@@ -228,8 +228,8 @@ namespace App_Code
         public static string getLocation()
         {
             // Index 0 of the stored location list is its display name.
-            List<string> temp_old = helperMethods.getLocationInformation();
-            return temp_old[0];
+            List<string> locationInfo = helperMethods.getLocationInformation();
+            return locationInfo[0];
         }
         public static string getCM()
         {

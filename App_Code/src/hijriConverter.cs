@@ -27,8 +27,8 @@ namespace App_Code
 
 		public static string specialHijriDate(DateTime gregorianDate)
 		{
-			string[] houses = GregoriantoHijri(gregorianDate).Split('-');
-			int monthInt = Convert.ToInt32(houses[1]);
+			string[] dateParts = GregoriantoHijri(gregorianDate).Split('-');
+			int monthInt = Convert.ToInt32(dateParts[1]);
 			string monthHijri = string.Empty;
 
 
@@ -49,7 +49,7 @@ namespace App_Code
 			}
 
 			// Gives "day monthName year". The name stays empty if the month is outside 1..12.
-			return houses[0] + " " + monthHijri + " " + houses[2];
+			return dateParts[0] + " " + monthHijri + " " + dateParts[2];
 		}
 	}
 }

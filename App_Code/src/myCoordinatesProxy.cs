@@ -25,9 +25,9 @@ namespace App_Code
 				using var client = new HttpClient();
 				// Ten-second limit, after which the request throws and falls into the catch below.
 				client.Timeout = TimeSpan.FromMilliseconds(10000);
-				using HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
+				using HttpResponseMessage response = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?address={0}&sensor=false", Uri.EscapeDataString(address)));
 
-				string retJSON = await myCode.Content.ReadAsStringAsync();
+				string retJSON = await response.Content.ReadAsStringAsync();
 
 				DataContractJsonSerializer deserializer = new DataContractJsonSerializer(typeof(RootObject_AutoLocationCoordinates));
 				MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(retJSON));

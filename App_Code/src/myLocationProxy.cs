@@ -21,11 +21,11 @@ namespace App_Code
 		{
 			using var client = new HttpClient();
 			client.Timeout = TimeSpan.FromMilliseconds(10000);
-			using HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
+			using HttpResponseMessage response = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("GEOCODING_URL") ?? "http://maps.google.com") + "/maps/api/geocode/json?latlng={0},{1}&sensor=false", Uri.EscapeDataString(lat), Uri.EscapeDataString(lng)));
 
-			if (myCode.IsSuccessStatusCode)
+			if (response.IsSuccessStatusCode)
 			{
-				string retJSON = await myCode.Content.ReadAsStringAsync();
+				string retJSON = await response.Content.ReadAsStringAsync();
 				DataContractJsonSerializer deserializer = new DataContractJsonSerializer(typeof(RootObject_AutoLocationAddress));
 				MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(retJSON));
 				return (RootObject_AutoLocationAddress)deserializer.ReadObject(ms);

@@ -25,11 +25,11 @@ namespace App_Code
 			string my_client_secret = "YOUR_FOURSQUARE_CLIENT_SECRET";
 			using var client = new HttpClient();
 			client.Timeout = TimeSpan.FromMilliseconds(10000);
-			using HttpResponseMessage myCode = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("VENUES_URL") ?? "https://api.foursquare.com") + "/v2/venues/search?radius=100000&categoryId=4bf58dd8d48988d138941735&ll={0},{1}&client_id={2}&client_secret={3}&v={4}", Uri.EscapeDataString(my_lat), Uri.EscapeDataString(my_lng), Uri.EscapeDataString(my_client_id), Uri.EscapeDataString(my_client_secret), Uri.EscapeDataString(DateTime.Today.ToString("yyyyMMdd"))));
+			using HttpResponseMessage response = await client.GetAsync(string.Format((Environment.GetEnvironmentVariable("VENUES_URL") ?? "https://api.foursquare.com") + "/v2/venues/search?radius=100000&categoryId=4bf58dd8d48988d138941735&ll={0},{1}&client_id={2}&client_secret={3}&v={4}", Uri.EscapeDataString(my_lat), Uri.EscapeDataString(my_lng), Uri.EscapeDataString(my_client_id), Uri.EscapeDataString(my_client_secret), Uri.EscapeDataString(DateTime.Today.ToString("yyyyMMdd"))));
 
-			if (myCode.IsSuccessStatusCode)
+			if (response.IsSuccessStatusCode)
 			{
-				string retJSON = await myCode.Content.ReadAsStringAsync();
+				string retJSON = await response.Content.ReadAsStringAsync();
 				DataContractJsonSerializer deserializer = new DataContractJsonSerializer(typeof(RootObject_MosqueNearby));
 				MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(retJSON));
 				ret = (RootObject_MosqueNearby)deserializer.ReadObject(ms);

@@ -127,9 +127,9 @@ namespace App_Code
                 }
                 // The correction replaces only Fajr and Isha. All other times keep their computed
                 // values.
-                List<double> timeValues1 = correctforHighLatitude(Sunset, Midnight, Sunrise, Fajr, Isha);
-                Fajr = timeValues1[0];
-                Isha = timeValues1[1];
+                List<double> correctedTimes = correctforHighLatitude(Sunset, Midnight, Sunrise, Fajr, Isha);
+                Fajr = correctedTimes[0];
+                Isha = correctedTimes[1];
             }
         
             // Offsets are stored in minutes. Example: 30 becomes 0.5 hour.
@@ -177,16 +177,16 @@ namespace App_Code
                 case 2:
                     // Night length is the time from sunset through midnight to sunrise. Example:
                     // sunset 21 and sunrise 3 give 6 hours, so one seventh is about 0.857 hours.
-                    double nightHalf = (1.0 / 7.0) * ((24 - sunset) + sunrise);
-                    to_return_list.Add(sunset + 6 * nightHalf);
-                    to_return_list.Add(sunset + 1 * nightHalf);
+                    double nightSeventh = (1.0 / 7.0) * ((24 - sunset) + sunrise);
+                    to_return_list.Add(sunset + 6 * nightSeventh);
+                    to_return_list.Add(sunset + 1 * nightSeventh);
                     break;
 
                 case 3:
-                    double val = getIshaAngle() / 60;
+                    double nightFraction = getIshaAngle() / 60;
                     double night = 24 - sunset + sunrise;
-                    to_return_list.Add(sunset + ((1 - val) * night));
-                    to_return_list.Add(sunset + (night * val));
+                    to_return_list.Add(sunset + ((1 - nightFraction) * night));
+                    to_return_list.Add(sunset + (night * nightFraction));
                     break;
 
                 case 0:
@@ -298,10 +298,10 @@ namespace App_Code
             return M;
         }
         /// <summary>
-        /// siri is the Dhuhr time. Methods 11 and 12 set Isha a fixed time after Maghrib, with 12
-        /// using 2 hours in Ramadan and 1.5 otherwise. Other methods use the Isha angle.
+        /// Methods 11 and 12 set Isha a fixed time after Maghrib, with 12 using 2 hours in Ramadan
+        /// and 1.5 otherwise. Other methods measure the Isha angle from Dhuhr.
         /// </summary>
-        double specialcomputeIsha(double siri, double maghrib)
+        double specialcomputeIsha(double dhuhr, double maghrib)
         {
             if(calculationMethod.Equals(12))
             {
@@ -315,7 +315,7 @@ namespace App_Code
             {
                 return maghrib + 1.50;
             }
-            return siri+ timedifference(getIshaAngle());
+            return dhuhr+ timedifference(getIshaAngle());
         }
         /// <summary>
         /// Isha depression angle in degrees by method index. Indexes 7, 11, 12 and any unknown

@@ -96,7 +96,7 @@ namespace App_Code
         /// </summary>
         public static List<double> circlePoints(double my_lat, double my_lng)
         {
-            List<double> k = new List<double>();
+            List<double> unitVector = new List<double>();
             double x = 0;
             double y = 0;
             double qiblaDegree = qiblaCalculator.qiblaAngle(my_lat,my_lng);
@@ -135,9 +135,9 @@ namespace App_Code
                 y = -DMath.cos(qiblaDegree);
 
             }
-            k.Add(x);
-            k.Add(y);
-            return k;
+            unitVector.Add(x);
+            unitVector.Add(y);
+            return unitVector;
         }
     }
 }

@@ -87,17 +87,17 @@ namespace App_Code
                 bool isLocationSet = await helperMethods.tryUpdateLocation(settingUpdateRequired: true);
                 if (!isLocationSet)
                 {
-                    List<string> myL = new List<string>();
+                    List<string> lastLocationInfo = new List<string>();
                     // If the live lookup failed, the best cached fix replaces the default. Its
                     // coordinates are stored as culture-formatted strings.
-                    Location temp_local = userLocationManager.getlastKnownLocation();
-                    if (temp_local != null)
+                    Location lastLocation = userLocationManager.getlastKnownLocation();
+                    if (lastLocation != null)
                     {
-                        myL.Add("Your Location");
-                        myL.Add(temp_local.Latitude.ToString());
-                        myL.Add(temp_local.Longitude.ToString());
+                        lastLocationInfo.Add("Your Location");
+                        lastLocationInfo.Add(lastLocation.Latitude.ToString());
+                        lastLocationInfo.Add(lastLocation.Longitude.ToString());
 
-                        localSettings.PutString("locationInfo", JsonConvert.SerializeObject(myL));
+                        localSettings.PutString("locationInfo", JsonConvert.SerializeObject(lastLocationInfo));
                         localSettings.Commit();
                     }
                 }

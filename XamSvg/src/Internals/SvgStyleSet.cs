@@ -12,10 +12,10 @@ namespace XamSvg.Internals
             // dropped, and a repeated name keeps its last value.
             foreach (var style in pString.Split(';'))
             {
-                var vales = style.Split(':');
-                if (vales.Length == 2)
+                var nameAndValue = style.Split(':');
+                if (nameAndValue.Length == 2)
                 {
-                    styleMap[vales[0].Trim()] = vales[1].Trim();
+                    styleMap[nameAndValue[0].Trim()] = nameAndValue[1].Trim();
                 }
             }
         }
