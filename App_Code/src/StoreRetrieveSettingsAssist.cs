@@ -26,10 +26,9 @@ namespace App_Code
         /// </summary>
         public static void changePrayerAdjustSettings(int setting_index, int val)
         {
-            List<int> theAdjustmentsforPrayer = new List<int>();
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
             var prefEditor = prefs.Edit();
-            theAdjustmentsforPrayer = JsonConvert.DeserializeObject<List<int>>(prefs.GetString("adjustmentInfo", null));
+            List<int> theAdjustmentsforPrayer = JsonConvert.DeserializeObject<List<int>>(prefs.GetString("adjustmentInfo", null));
             theAdjustmentsforPrayer[setting_index] = val;
             prefEditor.PutString("adjustmentInfo", JsonConvert.SerializeObject(theAdjustmentsforPrayer));
             prefEditor.Commit();
@@ -81,9 +80,8 @@ namespace App_Code
         /// </summary>
         public static List<int> getPrayerTimeAdjustments()
         {
-            List<int> theAdjustmentsforPrayer = new List<int>();
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
-            theAdjustmentsforPrayer=JsonConvert.DeserializeObject<List<int>>(prefs.GetString("adjustmentInfo", null));
+            List<int> theAdjustmentsforPrayer = JsonConvert.DeserializeObject<List<int>>(prefs.GetString("adjustmentInfo", null));
             return theAdjustmentsforPrayer;
         }
         public static string getAJ()
@@ -112,9 +110,7 @@ namespace App_Code
         public static int getNoneOrSilentOrSoundOrAzan(int i)
         {
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
-            var prefEditor = prefs.Edit();
-            Dictionary<string, int> notification_Settings = new Dictionary<string, int>();
-            notification_Settings = JsonConvert.DeserializeObject<Dictionary<string, int>>(prefs.GetString("notificationInfo", null));
+            Dictionary<string, int> notification_Settings = JsonConvert.DeserializeObject<Dictionary<string, int>>(prefs.GetString("notificationInfo", null));
 
 
             var temporary_val_store=string.Empty;
@@ -155,8 +151,7 @@ namespace App_Code
         {
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
             var prefEditor = prefs.Edit();
-            Dictionary<string, int> notification_Settings = new Dictionary<string, int>();
-            notification_Settings = JsonConvert.DeserializeObject<Dictionary<string, int>>(prefs.GetString("notificationInfo", null));
+            Dictionary<string, int> notification_Settings = JsonConvert.DeserializeObject<Dictionary<string, int>>(prefs.GetString("notificationInfo", null));
 
             notification_Settings[setting_name] = val;
 

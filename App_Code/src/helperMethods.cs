@@ -436,12 +436,11 @@ namespace App_Code
 
 		public static List<string> getLocationInformation()
 		{
-			List<string> locInfo = new List<string>();
 			var SharedPref = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
 			string temp = SharedPref.GetString("locationInfo", null);
 			// Returns null when nothing is stored yet, and getPrayerTimes would then fail on
 			// locInfo[1].
-			locInfo = JsonConvert.DeserializeObject<List<string>>(temp);
+			List<string> locInfo = JsonConvert.DeserializeObject<List<string>>(temp);
 			return locInfo;
 		}
 

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Runtime.Serialization;
 using System.IO;
 using System.Runtime.Serialization.Json;
-using System.Text;
 using Plugin.CurrentActivity;
 using Android.App;
 
@@ -35,7 +34,7 @@ namespace App_Code
 				// status field decides the outcome for the caller.
 				return (RootObject_AutoLocationCoordinates)deserializer.ReadObject(ms);
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 				// Every exception, parsing errors included, is shown as a connection error, and
 				// the method returns null.

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Runtime.Serialization;
 using System.IO;
 using System.Runtime.Serialization.Json;
-using System.Text;
 
 namespace App_Code
 {

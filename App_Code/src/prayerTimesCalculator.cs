@@ -51,10 +51,6 @@ namespace App_Code
             double q = DMath.fixAngle(280.459 + 0.98564736 * D);
             double L = DMath.fixAngle(q + 1.915 * DMath.sin(g) + 0.020 * DMath.sin(2 * g));
 
-            // R is the sun distance. Nothing below uses it.
-            double R = 1.00014 - 0.01671 * DMath.cos(g) - 0.00014 * DMath.cos(2 * g);
-
-
             double e = 23.439 - 0.00000036 * D;
             // Dividing by 15 turns degrees of right ascension into hours, since 360 degrees make
             // 24 hours.
@@ -96,18 +92,10 @@ namespace App_Code
             double Isha = specialcomputeIsha(Dhuhr, Maghrib);
             double Midnight = specialcomputeMidnight(Fajr, Sunrise, Sunset);
 
-            bool hlc_activation = false;
-            if (!highLatitudeCorrection.Equals(0))
-            {
-                hlc_activation = true;
-            }
-
-            List<double> timeValues0 = new List<double>();
-
             // At high latitudes timedifference can return NaN, because arccos gets an argument
             // outside -1..1. Fixed fallbacks stand in for NaN so the correction still gets a
             // number.
-            if (hlc_activation == true)
+            if (!highLatitudeCorrection.Equals(0))
             {
                 if(Double.IsNaN(Sunset))
                 {

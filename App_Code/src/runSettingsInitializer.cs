@@ -102,7 +102,7 @@ namespace App_Code
                     }
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
                 helperMethods.ShowErrorInternet();
             }

@@ -71,17 +71,15 @@ namespace App_Code
             }
             else
             {
-                Position return_val;
                 try
                 {
                     var locator = CrossGeolocator.Current;
                     // Desired accuracy is 700 metres, with a 10000 ms timeout on the position
                     // request.
                     locator.DesiredAccuracy = 700;
-                    return_val = await locator.GetPositionAsync(10000);
-                    return return_val;
+                    return await locator.GetPositionAsync(10000);
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
                     helperMethods.ShowErrorInternet();
                 }
