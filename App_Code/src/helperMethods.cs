@@ -249,7 +249,7 @@ namespace App_Code
 
 		/// <summary>
 		/// timeOfPrayer is hours after dt; for example 13.5 added to midnight shows "13:30", or
-		/// "01:30 PM" when the format index is not 0.
+		/// "01:30 PM" when the clock preference is not 24-hour.
 		/// </summary>
 		public static string userSpecifiedTimeFormat(double timeOfPrayer, DateTime dt)
 		{
@@ -259,7 +259,7 @@ namespace App_Code
 			{
 				dt += TimeSpan.FromHours(timeOfPrayer);
 
-				if (StoreRetrieveSettingsAssist.getCPIndex().Equals(0))
+				if (StoreRetrieveSettingsAssist.getCPIndex().Equals((int)ClockPreferences.Preferences24Hour))
 				{
 					return dt.ToString("HH:mm");
 				}
@@ -412,9 +412,9 @@ namespace App_Code
 			var SharedPref = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
 			List<string> locInfo = getLocationInformation();
 			prayerTimesCalculator ptCal = new prayerTimesCalculator();
-			ptCal.islamicSect = SharedPref.GetInt("islamicSect", 0);
-			ptCal.juristicMethod = SharedPref.GetInt("juristicMethod", 0);
-			ptCal.highLatitudeCorrection = SharedPref.GetInt("highLatitudeCorrection", 0);
+			ptCal.islamicSect = SharedPref.GetInt("islamicSect", (int)ISlamicSect.Shia);
+			ptCal.juristicMethod = SharedPref.GetInt("juristicMethod", (int)AJMethodLetters.Standard);
+			ptCal.highLatitudeCorrection = SharedPref.GetInt("highLatitudeCorrection", (int)HighLatitudeCorrection.None);
 			// Defaults to method 8 when no method has been stored.
 			ptCal.calculationMethod = SharedPref.GetInt("calculationMethod", 8);
 

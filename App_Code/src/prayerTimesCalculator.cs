@@ -95,7 +95,7 @@ namespace App_Code
             // At high latitudes timedifference can return NaN, because arccos gets an argument
             // outside -1..1. Fixed fallbacks stand in for NaN so the correction still gets a
             // number.
-            if (!highLatitudeCorrection.Equals(0))
+            if (!highLatitudeCorrection.Equals((int)HighLatitudeCorrection.None))
             {
                 if(Double.IsNaN(Sunset))
                 {
@@ -148,21 +148,21 @@ namespace App_Code
             return prayerT % 24;
         }
         /// <summary>
-        /// Returns Fajr then Isha. Case 1 uses midnight, case 2 splits the night into sevenths,
-        /// case 3 uses the Isha angle divided by 60 as a fraction of the night, and case 0 or any
-        /// other value keeps the given times.
+        /// Returns Fajr then Isha. Middle of the night uses midnight, one seventh splits the night
+        /// into sevenths, the constant angle uses the Isha angle divided by 60 as a fraction of the
+        /// night, and None or any other value keeps the given times.
         /// </summary>
         List<double> correctforHighLatitude(double sunset, double midnight, double sunrise, double fajr, double isha)
         {
             List<double> to_return_list = new List<double>();
             switch (highLatitudeCorrection)
             {
-                case 1:
+                case (int)HighLatitudeCorrection.MiddleOfTheNight:
                     to_return_list.Add(midnight);
                     to_return_list.Add(midnight-0.25);
                     break;
 
-                case 2:
+                case (int)HighLatitudeCorrection.OneSeventhOfTheNight:
                     // Night length is the time from sunset through midnight to sunrise. Example:
                     // sunset 21 and sunrise 3 give 6 hours, so one seventh is about 0.857 hours.
                     double nightSeventh = (1.0 / 7.0) * ((24 - sunset) + sunrise);
@@ -170,14 +170,14 @@ namespace App_Code
                     to_return_list.Add(sunset + 1 * nightSeventh);
                     break;
 
-                case 3:
+                case (int)HighLatitudeCorrection.FollowConstantAngle:
                     double nightFraction = getIshaAngle() / 60;
                     double night = 24 - sunset + sunrise;
                     to_return_list.Add(sunset + ((1 - nightFraction) * night));
                     to_return_list.Add(sunset + (night * nightFraction));
                     break;
 
-                case 0:
+                case (int)HighLatitudeCorrection.None:
                 default:
                     to_return_list.Add(fajr);
                     to_return_list.Add(isha);
@@ -186,12 +186,12 @@ namespace App_Code
             return to_return_list;
         }
         /// <summary>
-        /// Sect 0 measures the night to Fajr, and other sects measure it to sunrise. The mod 24
+        /// Shia measures the night to Fajr, and other sects measure it to sunrise. The mod 24
         /// keeps a result past midnight in the 0..24 range.
         /// </summary>
         double specialcomputeMidnight(double fajr, double sunrise, double sunset)
         {
-            if (islamicSect.Equals(0))
+            if (islamicSect.Equals((int)ISlamicSect.Shia))
             {
                 return (sunset + (24 + fajr - sunset) / 2) %24;
             }
@@ -199,12 +199,12 @@ namespace App_Code
 
         }
         /// <summary>
-        /// Sect 0 places Maghrib when the sun is 4 degrees below the horizon. Other sects use
+        /// Shia places Maghrib when the sun is 4 degrees below the horizon. Other sects use
         /// sunset.
         /// </summary>
         double specialcomputeMaghrib(double dhuhr, double sunset)
         {
-            if(islamicSect.Equals(0))
+            if(islamicSect.Equals((int)ISlamicSect.Shia))
             {
                 return dhuhr + timedifference(4);
             }
@@ -216,7 +216,7 @@ namespace App_Code
             // requested place. Results for another zone follow the device.
             double timezone = TimeZoneInfo.Local.GetUtcOffset(new DateTime(year, month, day, 12, 0, 0)).TotalHours;
             double Dhuhr = 12 + timezone - lng / 15 - eqt;
-            if (islamicSect.Equals(2))
+            if (islamicSect.Equals((int)ISlamicSect.Ahmaddiya))
             {
                 // 0.018055... hours equals 65 seconds added to Dhuhr.
                 return Dhuhr + 0.018055555555555554;
@@ -224,8 +224,8 @@ namespace App_Code
             return Dhuhr;
         }
         /// <summary>
-        /// Asr half-arc from the shadow-length factor. Method 1 gives 2, method 0 gives 1, and any
-        /// other gives 4/7.
+        /// Asr half-arc from the shadow-length factor. Hanafi gives 2, Standard gives 1, and any
+        /// other method gives 4/7.
         /// </summary>
         double specialcomputeAsr()
         {
@@ -244,11 +244,11 @@ namespace App_Code
                 lat2 = lat;
             }
             double juristicFactor;
-            if (juristicMethod.Equals(1))
+            if (juristicMethod.Equals((int)AJMethodLetters.Hanafi))
             {
                 juristicFactor = 2.0;
             }
-            else if (juristicMethod.Equals(0))
+            else if (juristicMethod.Equals((int)AJMethodLetters.Standard))
             {
                 juristicFactor = 1.0;
             }

@@ -34,14 +34,14 @@ namespace App_Code
             localSettings.PutInt("language", 0);
 
             localSettings.PutInt("calculationMethod", 8);
-            localSettings.PutInt("islamicSect", 1);
+            localSettings.PutInt("islamicSect", (int)ISlamicSect.Sunni);
 
-            localSettings.PutInt("juristicMethod", 0);
-            localSettings.PutInt("highLatitudeCorrection", 0);
+            localSettings.PutInt("juristicMethod", (int)AJMethodLetters.Standard);
+            localSettings.PutInt("highLatitudeCorrection", (int)HighLatitudeCorrection.None);
             
 
-            localSettings.PutInt("clockPreference", 1);
-            localSettings.PutInt("unitPreference", 1);
+            localSettings.PutInt("clockPreference", (int)ClockPreferences.Preferences12Hour);
+            localSettings.PutInt("unitPreference", (int)UnitPreferenceOptions.Metric);
 
             List<int> timeadjustList = new List<int>();
             // Five zero minute offsets, one per prayer except sunrise, in the order the calculator
@@ -49,7 +49,7 @@ namespace App_Code
             timeadjustList.AddRange(Enumerable.Repeat(0,5));
 
             localSettings.PutString("adjustmentInfo", JsonConvert.SerializeObject(timeadjustList));
-            localSettings.PutInt("adjustmentRequired", 0);
+            localSettings.PutInt("adjustmentRequired", (int)AdjustTimingsOptions.TurnedOff);
 
 
             Dictionary<string, int> notification_infoInitial = new Dictionary<string, int>();
@@ -61,7 +61,7 @@ namespace App_Code
             notification_infoInitial["ishaNotification"] = 3;
 
             localSettings.PutString("notificationInfo", JsonConvert.SerializeObject(notification_infoInitial));
-            localSettings.PutInt("notificationRequired", 1);
+            localSettings.PutInt("notificationRequired", (int)NotificationOptions.TurnedOn);
 
 
             localSettings.PutInt("reminderAlsoRequired", 0);
