@@ -88,13 +88,13 @@ namespace App_Code
         {
             var prefs = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
             // Any value other than Standard or Hanafi is reported as Shia.
-            int temp = prefs.GetInt("juristicMethod", (int)AJMethodLetters.Standard);
+            int juristicMethod = prefs.GetInt("juristicMethod", (int)AJMethodLetters.Standard);
 
-            if (temp == (int)AJMethodLetters.Standard)
+            if (juristicMethod == (int)AJMethodLetters.Standard)
             {
                 return "Standard";
             }
-            else if (temp == (int)AJMethodLetters.Hanafi)
+            else if (juristicMethod == (int)AJMethodLetters.Hanafi)
             {
                 return "Hanafi";
             }
@@ -113,34 +113,34 @@ namespace App_Code
             Dictionary<string, int> notification_Settings = JsonConvert.DeserializeObject<Dictionary<string, int>>(prefs.GetString("notificationInfo", null));
 
 
-            var temporary_val_store=string.Empty;
+            var notificationSetting=string.Empty;
             switch (i)
             {
                 case (int)PrayerTimes.Fajr:
-                    temporary_val_store = notification_Settings["fajrNotification"].ToString();
+                    notificationSetting = notification_Settings["fajrNotification"].ToString();
                     break;
                 case (int)PrayerTimes.Dhuhr:
-                    temporary_val_store = notification_Settings["dhuhrNotification"].ToString();
+                    notificationSetting = notification_Settings["dhuhrNotification"].ToString();
                     break;
                 case (int)PrayerTimes.Asr:
-                    temporary_val_store = notification_Settings["asrNotification"].ToString();
+                    notificationSetting = notification_Settings["asrNotification"].ToString();
                     break;
                 case (int)PrayerTimes.Maghrib:
-                    temporary_val_store = notification_Settings["maghribNotification"].ToString();
+                    notificationSetting = notification_Settings["maghribNotification"].ToString();
                     break;
                 case (int)PrayerTimes.Isha:
-                    temporary_val_store = notification_Settings["ishaNotification"].ToString();
+                    notificationSetting = notification_Settings["ishaNotification"].ToString();
                     break;
                 
             }
 
-            if (String.IsNullOrEmpty(temporary_val_store))
+            if (String.IsNullOrEmpty(notificationSetting))
             {
                 return Convert.ToInt32(NotificationOptions.None);
             }
             else
             {
-                return Convert.ToInt32(temporary_val_store);
+                return Convert.ToInt32(notificationSetting);
             }
         }
         /// <summary>

@@ -437,10 +437,10 @@ namespace App_Code
 		public static List<string> getLocationInformation()
 		{
 			var SharedPref = Application.Context.GetSharedPreferences("userInfo", FileCreationMode.Private);
-			string temp = SharedPref.GetString("locationInfo", null);
+			string storedLocation = SharedPref.GetString("locationInfo", null);
 			// Returns null when nothing is stored yet, and getPrayerTimes would then fail on
 			// locInfo[1].
-			List<string> locInfo = JsonConvert.DeserializeObject<List<string>>(temp);
+			List<string> locInfo = JsonConvert.DeserializeObject<List<string>>(storedLocation);
 			return locInfo;
 		}
 

@@ -35,7 +35,7 @@ namespace App_Code
             }
             // Longitude gap to the target, found by branching on the hemisphere. A zero gap would
             // divide by tan(0) and sin(0) below.
-            double longitudeDifference = determineClassicalLongitude(my_lng, qibla_lng);
+            double longitudeDifference = determineLongitudeDifference(my_lng, qibla_lng);
             double difference_of_angle_1 = DMath.sin(my_lat) / DMath.tan(longitudeDifference);
             double difference_of_angle_2 = DMath.cos(my_lat) * DMath.tan(qibla_lat) / DMath.sin(longitudeDifference);
             // Maps the arctangent into a full bearing, picking the quadrant by the result's sign
@@ -60,8 +60,8 @@ namespace App_Code
             }
         }
 
-        //find the classical longitude 
-        static double determineClassicalLongitude(double my_lng, double qibla_lng)
+        //find the longitude difference
+        static double determineLongitudeDifference(double my_lng, double qibla_lng)
         {
             double longDifference;
 

@@ -45,12 +45,12 @@ namespace App_Code
             Location bestLocation = null;
             foreach (string provider in acceptableLocationProviders)
             {
-                Location temp_location = locationManager.GetLastKnownLocation(provider);
-                if (temp_location != null)
+                Location providerLocation = locationManager.GetLastKnownLocation(provider);
+                if (providerLocation != null)
                 {
-                    if (bestLocation == null || temp_location.Accuracy < bestLocation.Accuracy)
+                    if (bestLocation == null || providerLocation.Accuracy < bestLocation.Accuracy)
                     {
-                        bestLocation = temp_location;
+                        bestLocation = providerLocation;
                     }
                 }
             }
